@@ -220,7 +220,7 @@ namespace UnityEngine
 		public delegate void WindowFunction(int id);
 		public static GUISkin skin;
 		public static bool changed;
-		public static Color color = new Color(1, 1, 1, 1);
+		public static Color color;
 		public static List<string> drawn = new List<string>();
 		static Vector2 origin;
 
@@ -312,6 +312,7 @@ namespace UnityEngine
 				if(behaviour.enabled && behaviour.started)
 				{
 					GUI.changed = false;
+					GUI.color = new Color(1, 1, 1, 1);
 					behaviour.GetType().GetMethod("OnGUI", Members)?.Invoke(behaviour, null);
 				}
 			}
