@@ -83,7 +83,7 @@ public static class Scene
 
 	static List<string> State()
 	{
-		List<MonoBehaviour> behaviours = Engine.objects.SelectMany(o => o.components).ToList();
+		List<MonoBehaviour> behaviours = Engine.Behaviours();
 		List<string> state = new List<string>();
 		state.Add("enabled: " + string.Join(" ", behaviours.Where(b => b.enabled).Select(b => b.GetType().Name)));
 		state.Add("prefs: " + string.Join(" ", PlayerPrefs.stored.Select(p => p.Key + "=" + p.Value)));

@@ -277,7 +277,7 @@ namespace UnityEngine
 		public static int frameCount;
 		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-		static List<MonoBehaviour> Behaviours() { return objects.SelectMany(o => o.components).ToList(); }
+		public static List<MonoBehaviour> Behaviours() { return objects.SelectMany(o => o.components).ToList(); }
 
 		public static void Reset()
 		{

@@ -14,7 +14,7 @@ public class MenuTests
 {
 	static T Find<T>() where T : MonoBehaviour
 	{
-		return Engine.objects.SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+		return Engine.Behaviours().OfType<T>().FirstOrDefault();
 	}
 
 	static List<string> Run(params string[] commands)
