@@ -115,7 +115,7 @@ public class MenuTests
 		Assert.Contains("/AssetBundles/Levels/Streamed-Level2.unity3d", await request);
 		Assert.Contains(shown, line => line.Contains("progress: LOADING 50 %"));
 		Assert.Equal("XSR_L2_Normal", Application.loadedLevelName);
-		Assert.True(Find<AutoFade>().enabled);
+		Assert.Matches(@"DrawTexture alpha 0\.9\d* \(0, 0, 1280, 720\)", Run("look")[0]);
 		Run("frames 20");
 		Assert.Null(Find<AutoFade>());
 	}
