@@ -38,8 +38,8 @@ public class SceneSelect : MonoBehaviour
 		
 		if (download.error != null)
 		{	
-			progressText.text = "";  
-			AutoFade.LoadLevelFade(level, 1.0F, 0.2F, Color.black);
+			progressText.text = download.error;  
+			this.enabled = true;
 			yield break;
 		}	
 		bundle = download.assetBundle;

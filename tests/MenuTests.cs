@@ -121,7 +121,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void FailedDownloadStillLoadsTheLevel()
+	public void FailedDownloadShowsTheErrorAndReopensTheTrackSelect()
 	{
 		TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
 		closed.Start();
@@ -130,8 +130,9 @@ public class MenuTests
 		Scene.Build("elim");
 		Run("frames 1", "click 640 310", "frames 1", "click 600 480");
 		RunUntilLevelLoaded();
-		Assert.Equal("XSR_L3_Reverse", Application.loadedLevelName);
-		Assert.Equal("", Find<SceneSelect>().progressText.text);
+		Assert.Null(Application.loadedLevelName);
+		Assert.NotEqual("", Find<SceneSelect>().progressText.text);
+		Assert.True(Find<SceneSelect>().enabled);
 	}
 
 	[Fact]
