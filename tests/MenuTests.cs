@@ -22,10 +22,10 @@ public class MenuTests
 		return commands.Select(Scene.Command).ToList();
 	}
 
-	static List<string> RunUntilLevelLoaded()
+	static List<string> RunUntilDownloadEnds()
 	{
 		List<string> shown = new List<string>();
-		for(int i = 0; i < 600 && Application.loadedLevelName == null; i++)
+		for(int i = 0; i < 600 && Application.loadedLevelName == null && !Find<SceneSelect>().enabled; i++)
 			shown.Add(Scene.Command("frames 1"));
 		return shown;
 	}
@@ -109,7 +109,7 @@ public class MenuTests
 		});
 		Scene.Build("race");
 		Run("click 640 400", "frames 1", "click 600 350");
-		List<string> shown = RunUntilLevelLoaded();
+		List<string> shown = RunUntilDownloadEnds();
 		listener.Stop();
 
 		Assert.Contains("/AssetBundles/Levels/Streamed-Level2.unity3d", await request);
@@ -129,7 +129,7 @@ public class MenuTests
 		closed.Stop();
 		Scene.Build("elim");
 		Run("frames 1", "click 640 310", "frames 1", "click 600 480");
-		RunUntilLevelLoaded();
+		RunUntilDownloadEnds();
 		Assert.Null(Application.loadedLevelName);
 		Assert.NotEqual("", Find<SceneSelect>().progressText.text);
 		Assert.True(Find<SceneSelect>().enabled);
