@@ -5,8 +5,8 @@ public class EliminationOptions : MonoBehaviour
 {
 	public GUISkin guiSkin2;
 	public SceneSelect sceneSelect;
-	int toolbarInt;
-	string[] toolbarStrings = new string[4] {"D", "C", "B", "A"};	
+	int difficultyInt;
+	string[] difficultyStrings = new string[4] {"D", "C", "B", "A"};	
 	int difficultyPrefs;
 	int opponentsInt;
 	string[] opponentsStrings = new string[4] {"1", "3", "5", "7"};	
@@ -16,13 +16,13 @@ public class EliminationOptions : MonoBehaviour
 	{
 		difficultyPrefs = PlayerPrefs.GetInt("difficultyPrefs", 0);
 		if(difficultyPrefs == 0)
-			toolbarInt = 0;
+			difficultyInt = 0;
 		else if(difficultyPrefs == 1)
-			toolbarInt = 1;
+			difficultyInt = 1;
 		else if(difficultyPrefs == 2)
-			toolbarInt = 2;
+			difficultyInt = 2;
 		else if(difficultyPrefs == 3)
-			toolbarInt = 3;	
+			difficultyInt = 3;	
 		
 		opponentsPrefs = PlayerPrefs.GetInt("opponentsPrefs", 1);
 		if(opponentsPrefs == 0)
@@ -55,16 +55,16 @@ public class EliminationOptions : MonoBehaviour
 		
 		GUI.Label(new Rect(Screen.width / 2 - 240, Screen.height / 2 + 15, 110, 60), "CARS CLASS");
 
-		toolbarInt = GUI.Toolbar (new Rect(Screen.width / 2 - 100, Screen.height / 2 + 15, 300, 30), toolbarInt, toolbarStrings);
+		difficultyInt = GUI.Toolbar (new Rect(Screen.width / 2 - 100, Screen.height / 2 + 15, 300, 30), difficultyInt, difficultyStrings);
 		if(GUI.changed)
 		{
-			if(toolbarInt == 0)
+			if(difficultyInt == 0)
 				PlayerPrefs.SetInt("difficultyPrefs", 0);
-			else if(toolbarInt == 1)
+			else if(difficultyInt == 1)
 				PlayerPrefs.SetInt("difficultyPrefs", 1);
-			else if(toolbarInt == 2)
+			else if(difficultyInt == 2)
 				PlayerPrefs.SetInt("difficultyPrefs", 2);
-			else if(toolbarInt == 3)
+			else if(difficultyInt == 3)
 				PlayerPrefs.SetInt("difficultyPrefs", 3);
 		}		
 			
